@@ -1,0 +1,1 @@
+<%@ Application Inherits="Configuracoes.Global" Language="C#" %>
