@@ -49,7 +49,7 @@ namespace DevExpress.Web
 
         public override void DataBind()
         {
-            rows = ListSourceHelper.GetRows(DataSource);
+            rows = DataRowSource.GetRows(DataSource);
             base.DataBind();
         }
 

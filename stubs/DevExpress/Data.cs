@@ -7,7 +7,7 @@ using System.Data;
 namespace DevExpress.Data
 {
     // Turns a grid's DataSource (DataTable or DataView) into its visible rows.
-    public static class ListSourceHelper
+    public static class DataRowSource
     {
         public static List<DataRow> GetRows(object dataSource)
         {

@@ -26,6 +26,30 @@ namespace Configuracoes.Tests
             http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(3) };
         }
 
+        private Navegador(HttpClient http, string baseUrl)
+        {
+            this.http = http;
+            this.baseUrl = baseUrl;
+        }
+
+        /// <summary>
+        /// Opens the page's iframe (or url, relative to this page) as the browser does: same cookies and
+        /// session, while this page stays as it was (a pop-up in a frame).
+        /// </summary>
+        public Navegador Quadro(string url = null)
+        {
+            url = url ?? HttpUtility.HtmlDecode(Regex.Match(Html, "<iframe[^>]* src=\"([^\"]*)\"").Groups[1].Value);
+            return new Navegador(http, baseUrl) { Url = Url }.Abre(url);
+        }
+
+        /// <summary>The visible index (data-index) of the first row of a grid whose text contains texto; null when none.</summary>
+        public string Linha(string grid, string texto)
+        {
+            string tabela = Regex.Match(Html, "<table id=\"[^\"]*" + grid + "\".*?</table>", RegexOptions.Singleline).Value;
+            return Regex.Matches(tabela, "<tr data-index=\"(\\d+)\".*?</tr>", RegexOptions.Singleline).Cast<Match>()
+                .Where(m => HttpUtility.HtmlDecode(m.Value).Contains(texto)).Select(m => m.Groups[1].Value).FirstOrDefault();
+        }
+
         /// <summary>Opens a page of the site ("/Configuracoes/...") or a URL relative to the current page.</summary>
         public Navegador Abre(string url)
         {
@@ -68,9 +92,20 @@ namespace Configuracoes.Tests
         public Navegador PostBack(string alvo, string argumento = "")
         {
             var dados = new Dictionary<string, string>(Campos);
-            dados["__EVENTTARGET"] = Nome(alvo, true).Replace(":", "$");
+            dados["__EVENTTARGET"] = alvo.Contains("$") ? alvo : Nome(alvo, true);
             dados["__EVENTARGUMENT"] = argumento;
             return Envia(dados);
+        }
+
+        /// <summary>Follows a link by its text: a __doPostBack link posts the form back, another is opened.</summary>
+        public Navegador ClicaLink(string texto)
+        {
+            var link = Regex.Matches(Html, "<a [^>]*href=\"([^\"]*)\"[^>]*>([^<]*)</a>").Cast<Match>()
+                .FirstOrDefault(m => HttpUtility.HtmlDecode(m.Groups[2].Value).Trim() == texto);
+            if (link == null) throw new Exception("No link " + texto + " at " + Url);
+            string href = HttpUtility.HtmlDecode(link.Groups[1].Value);
+            var postBack = Regex.Match(href, @"__doPostBack\('([^']*)','([^']*)'\)");
+            return postBack.Success ? PostBack(postBack.Groups[1].Value, postBack.Groups[2].Value) : Abre(href);
         }
 
         public bool Contem(string texto)

@@ -12,6 +12,7 @@ using Configuracoes.Classes.PessoaEndereco;
 using Configuracoes.Classes.PessoaEnderecoEletronico;
 using Configuracoes.Classes.PessoaTelefone;
 using ControleAcesso.Classes;
+using DominioCA = ControleAcesso.Classes.DominioCA;
 using DevExpress.Web;
 using Lib;
 using Utils;

@@ -42,7 +42,7 @@ namespace Configuracoes.WebForms.EscLocal
                 {
                     this.DadosPesquisa = new DsESCLOCAL.ESCLOCALDataTable();
                 }
-                else if (Utilitarios.GetAcao() == AcoesPagina.Atualizar)
+                else if (Utilitarios.GetAcao() == AcoesPagina.Atualizar || Utilitarios.GetAcao() == AcoesPagina.Pesquisar)
                 {
                     this.RecuperaFiltros();
                     this.Consultar();
