@@ -9,6 +9,9 @@ PORT=${PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-$((PORT + 1))}
 DATA_DIR=$(mkdir -p "${DATA_DIR:-$ROOT/data}" && cd "${DATA_DIR:-$ROOT/data}" && pwd)
 export MONO_IOMAP=all
+# Each site compiles its pages in a folder of its own (ASP.NET's temporary files live under TMPDIR).
+export TMPDIR="$DATA_DIR/tmp"
+mkdir -p "$TMPDIR"
 
 [ "${NO_BUILD:-0}" = 1 ] || dotnet build "$ROOT/Configuracoes.slnx" -nologo -v q
 

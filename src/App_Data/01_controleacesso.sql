@@ -57,10 +57,11 @@ INSERT INTO USUARIO (IDUSUARIO, IDEMPRESA, LOGIN, NOMECOMPLETO, CPF, EXTERNO) VA
   (2, 1, 'externo', 'USUARIO EXTERNO', '52998224725', 1),
   (3, 1, 'externo2', 'USUARIO EXTERNO 2', NULL, 1);
 
+-- The search pages open with acao=7 (Cancelar): a fresh search table, not the one another search page left.
 INSERT INTO ITEMMENU (IDITEM, IDITEMPAI, SIGLAMODULO, TEXTO, URL, ORDEM, VISIVEL) VALUES
   (1, NULL, 'CF', 'CADASTROS', NULL, 1, 1),
-  (2, 1, 'CF', 'Instituições de Ensino', '~/WebForms/EscLocal/ConsEscLocal.aspx', 1, 1),
-  (3, 1, 'CF', 'Turmas', '~/WebForms/EscTurma/ConsEscTurma.aspx', 2, 1),
+  (2, 1, 'CF', 'Instituições de Ensino', '~/WebForms/EscLocal/ConsEscLocal.aspx?acao=7', 1, 1),
+  (3, 1, 'CF', 'Turmas', '~/WebForms/EscTurma/ConsEscTurma.aspx?acao=7', 2, 1),
   (4, 1, 'CF', 'Parâmetros do Sistema', '~/WebForms/Parametro/CadParametro.aspx', 3, 1),
   (5, 1, 'CF', 'Confirmação de Pré-Cadastro', '~/WebForms/Cartao/ConfirmPreCadastro.aspx', 4, 1),
   (6, NULL, 'CF', 'CONTROLE DE ACESSO', NULL, 2, 1),

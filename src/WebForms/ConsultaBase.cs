@@ -41,7 +41,7 @@ namespace Configuracoes.WebForms
             DataTable menu = SessionsRep.GetSession(this, Sessoes.Menu) as DataTable;
             if (menu != null)
                 foreach (DataRow item in menu.Rows)
-                    if (string.Equals(Convert.ToString(item["URL"]), AppRelativeVirtualPath, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(Convert.ToString(item["URL"]).Split('?')[0], AppRelativeVirtualPath, StringComparison.OrdinalIgnoreCase))
                         return item;
             return null;
         }

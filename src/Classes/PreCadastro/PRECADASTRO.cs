@@ -30,16 +30,40 @@ namespace Configuracoes.Classes.PreCadastro
             AcessoDados.Atualizar("PRECADASTRO", "IDPRECADASTRO", row, conn, tran, Confirmacao);
         }
 
+        private static readonly string[] Usuario = {
+            "CD_ID", "USR_NAME", "USR_BIRTHDATE", "USR_SEX", "USR_MOTHERNAME", "USR_FATHERNAME", "USR_RG", "USR_RGUF", "USR_RGISSUER",
+            "USR_CPF", "USR_STATE", "USR_CITY", "USR_ADDRESS", "USR_NUMBER", "USR_DISTRICT", "USR_ZIPCODE", "USR_COMPLEMENT",
+            "USR_PHONE1", "USR_PHONE2", "USR_EMAIL", "USR_UPDATEDBY", "USR_UPDATED" };
+
         /// <summary>
-        /// Exports the holder to the card system and returns the card-system user code, or an error message.
-        /// The export is not available yet, so it always returns the message.
+        /// Exports the holder to the card system (table USERS) on its connection and transaction: a new user, or
+        /// the user usrId when given. Returns the user code, or the error's text when the export fails.
         /// </summary>
         public static string AtivarPreCadastro(string nome, DateTime dataNascimento, string sexo, string nomeMae, string nomePai,
             string rgNumero, string rgUF, string rgOrgao, string cpf, string uf, string municipio, string logradouro, string numero,
             string bairro, string cep, string complemento, string fone1, string fone2, string email, decimal? usrId, decimal cdId,
             string usuario, OracleConnection conn, OracleTransaction tran)
         {
-            return "A exportação para o sistema de cartões ainda não está disponível.";
+            object[] valores = { cdId, nome, dataNascimento, sexo, nomeMae, nomePai, rgNumero, rgUF, rgOrgao, cpf, uf, municipio,
+                logradouro, numero, bairro, cep, complemento, fone1, fone2, email, usuario, DateTime.Now };
+            try
+            {
+                using (OracleCommand cmd = new OracleCommand("SELECT COALESCE(MAX(USR_ID), 0) + 1 FROM USERS", conn, tran))
+                {
+                    decimal id = usrId ?? Convert.ToDecimal(cmd.ExecuteScalar());
+                    cmd.CommandText = usrId == null
+                        ? "INSERT INTO USERS (USR_ID, " + string.Join(", ", Usuario) + ") VALUES (:USR_ID, :" + string.Join(", :", Usuario) + ")"
+                        : "UPDATE USERS SET " + string.Join(", ", Array.ConvertAll(Usuario, c => c + " = :" + c)) + " WHERE USR_ID = :USR_ID";
+                    cmd.Parameters.AddWithValue("USR_ID", id);
+                    for (int i = 0; i < Usuario.Length; i++)
+                        cmd.Parameters.AddWithValue(Usuario[i], valores[i]);
+                    return cmd.ExecuteNonQuery() == 1 ? id.ToString() : "Usuário " + id + " não encontrado no sistema de cartões!";
+                }
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
         }
     }
 }

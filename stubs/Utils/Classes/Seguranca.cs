@@ -27,7 +27,7 @@ namespace Utils.Classes
         public static void ControlaAcesso(Page page, DataTable menu)
         {
             bool permitido = menu != null && menu.Rows.Cast<DataRow>().Any(r =>
-                string.Equals(Convert.ToString(r["URL"]), page.AppRelativeVirtualPath, StringComparison.OrdinalIgnoreCase));
+                string.Equals(Convert.ToString(r["URL"]).Split('?')[0], page.AppRelativeVirtualPath, StringComparison.OrdinalIgnoreCase));
             if (!permitido)
             {
                 page.Session["Mensagem_Usuario"] = "Acesso negado a esta página!";
