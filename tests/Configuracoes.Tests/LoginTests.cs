@@ -18,9 +18,9 @@ namespace Configuracoes.Tests
             var nav = new Navegador(site).Entra("admin");
 
             Assert.EndsWith("/Configuracoes/", nav.Url.AbsolutePath);
-            Assert.True(nav.Contem("Instituições de Ensino"), nav.Html);
-            Assert.True(nav.Contem("Turmas"));
-            Assert.True(nav.Contem("Parâmetros do Sistema"));
+            // Every page the menu lists opens without an error page (Navegador throws on one).
+            foreach (string item in new[] { "Instituições de Ensino", "Turmas", "Parâmetros do Sistema", "Confirmação de Pré-Cadastro" })
+                Assert.Contains("/Configuracoes/WebForms/", nav.Abre("/Configuracoes/").ClicaLink(item).Url.AbsolutePath);
         }
 
         [Fact]
@@ -30,6 +30,15 @@ namespace Configuracoes.Tests
 
             Assert.Contains("/ControleAcesso/Login/Login.aspx", nav.Url.AbsolutePath);
             Assert.True(nav.Contem("Usuário não encontrado!"));
+        }
+
+        [Fact]
+        public void UsuarioSemDireitoAPaginaVoltaAoInicio()
+        {
+            var nav = new Navegador(site).Entra("externo").Abre("/Configuracoes/WebForms/EscLocal/ConsEscLocal.aspx");
+
+            Assert.EndsWith("/Configuracoes/Default.aspx", nav.Url.AbsolutePath);
+            Assert.Contains("Acesso negado", nav.Alertas());
         }
 
         [Fact]
