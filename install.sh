@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export DEBIAN_FRONTEND=noninteractive
 need=""
-for p in mono-complete mono-fastcgi-server4 nginx-light sqlite3 curl; do
+for p in mono-complete mono-fastcgi-server4 nginx-light sqlite3; do
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then

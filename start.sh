@@ -36,6 +36,7 @@ http {
     listen 127.0.0.1:$PORT;
     root $ROOT;
     location = / { return 302 /Configuracoes/; }
+    location = /favicon.ico { return 404; }
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";

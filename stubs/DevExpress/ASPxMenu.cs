@@ -86,7 +86,8 @@ namespace DevExpress.Web
         {
             w.Write("<style>.dxm ul{list-style:none;margin:0;padding:0}.dxm>ul>li{display:inline-block;position:relative;margin-right:14px}" +
                     ".dxm li ul{display:none;position:absolute;background:#fff;border:1px solid #ccc;z-index:900;min-width:180px}" +
-                    ".dxm li:hover>ul{display:block}.dxm li li{padding:2px 6px}.dxm li li ul{left:100%;top:0}</style>");
+                    ".dxm li:hover>ul,.dxm li:focus-within>ul{display:block}.dxm li li{padding:2px 6px;white-space:nowrap}.dxm li li a{color:#000}" +
+                    ".dxm li li ul{left:100%;top:0}</style>");
             w.Write("<div id=\"{0}\" class=\"dxm\">", ClientID);
             RenderItems(w, items, "");
             w.Write("</div>");

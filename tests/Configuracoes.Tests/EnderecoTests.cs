@@ -47,6 +47,11 @@ namespace Configuracoes.Tests
             EscLocalTests.AbreEscola(cad, "ESCOLA COM ENDERECO", "btnAlterar");
             Assert.NotNull(cad.Linha("grdEndereco", "CAMPINAS"));
             Assert.NotNull(cad.Linha("grdTelefone", "RUA DO TESTE"));
+
+            // The history of the addresses tab lists the save.
+            var historico = cad.Preenche("ASPxPageControl1$active", "1").Clica("btnHistorico").Quadro();
+            Assert.Contains("Func=2", historico.Url.Query);
+            Assert.True(historico.Contem("ADMINISTRADOR"));
         }
 
         [Fact]

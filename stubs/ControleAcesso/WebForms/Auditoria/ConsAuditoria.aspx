@@ -14,6 +14,8 @@
                 <asp:BoundField DataField="URL" HeaderText="URL" />
             </Columns>
         </asp:GridView>
+        <%-- Closes the calling page's pop-up (ClientInstanceName "popUp"); the modules pass GeraPostBackVolta=n. --%>
+        <p><input type="button" value="Fechar" onclick="if (window.parent.popUp) window.parent.popUp.Hide();" /></p>
     </form>
 </body>
 </html>
