@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
-using Mono.Data.Sqlite;
 using Xunit;
 
 namespace Configuracoes.Tests
@@ -28,15 +26,7 @@ namespace Configuracoes.Tests
 
         private object Prodata(string sql, params object[] valores)
         {
-            using (var con = new SqliteConnection("Data Source=" + Path.Combine(site.DataDir, "prodata.db")))
-            {
-                con.Open();
-                var cmd = con.CreateCommand();
-                cmd.CommandText = sql;
-                for (int i = 0; i < valores.Length; i++)
-                    cmd.Parameters.Add(new SqliteParameter("@p" + i, valores[i]));
-                return cmd.ExecuteScalar();
-            }
+            return site.ConsultaEm("prodata.db", sql, valores);
         }
 
         private Navegador Exibe(long protocolo)

@@ -53,7 +53,13 @@ namespace Configuracoes.Tests
         /// <summary>Runs a query on the module's database and returns the first value.</summary>
         public object Consulta(string sql, params object[] valores)
         {
-            using (var con = new SqliteConnection("Data Source=" + Path.Combine(DataDir, "configuracoes.db")))
+            return ConsultaEm("configuracoes.db", sql, valores);
+        }
+
+        /// <summary>Runs a query on one of the site's database files and returns the first value.</summary>
+        public object ConsultaEm(string banco, string sql, params object[] valores)
+        {
+            using (var con = new SqliteConnection("Data Source=" + Path.Combine(DataDir, banco)))
             {
                 con.Open();
                 var cmd = con.CreateCommand();
