@@ -46,8 +46,9 @@ namespace Configuracoes.Tests
                 catch (WebException) { }
                 Thread.Sleep(500);
             }
+            string log = File.ReadAllText(Path.Combine(DataDir, "fastcgi.log"));
             Dispose();
-            throw new Exception("The site did not start; see " + DataDir + "/fastcgi.log");
+            throw new Exception("The site did not start:\n" + log);
         }
 
         /// <summary>Runs a query on the module's database and returns the first value.</summary>
@@ -91,6 +92,7 @@ namespace Configuracoes.Tests
                 Process.Start("kill", "-TERM " + processo.Id).WaitForExit();
                 processo.WaitForExit(10000);
             }
+            try { Directory.Delete(DataDir, true); } catch (IOException) { }
         }
     }
 
