@@ -58,6 +58,13 @@ namespace Configuracoes.Classes
             return itens.ToArray();
         }
 
+        /// <summary>The key of a new row: MAX(coluna) + 1 of tabela, on the caller's transaction.</summary>
+        public static decimal NovaChave(string tabela, string coluna, OracleConnection conn, OracleTransaction tran)
+        {
+            using (OracleCommand cmd = new OracleCommand("SELECT COALESCE(MAX(" + coluna + "), 0) + 1 FROM " + tabela, conn, tran))
+                return System.Convert.ToDecimal(cmd.ExecuteScalar());
+        }
+
         /// <summary>INSERT INTO tabela (chave, colunas) with the row's values.</summary>
         public static void Inserir(string tabela, string chave, DataRow row, OracleConnection conn, OracleTransaction tran, params string[] colunas)
         {

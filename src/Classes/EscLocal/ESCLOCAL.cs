@@ -50,9 +50,9 @@ namespace Configuracoes.Classes.EscLocal
             Auditar(idEmpresa.ToString(), idUsuario.ToString(), sigla, host, url, conn, t);
             if (acao == AcoesPagina.Incluir)
             {
-                dr.IDPESSOA = NovaChave("SELECT COALESCE(MAX(IDPESSOA), 0) + 1 FROM PESSOA", conn, t);
+                dr.IDPESSOA = AcessoDados.NovaChave("PESSOA", "IDPESSOA", conn, t);
                 AcessoDados.Inserir("PESSOA", "IDPESSOA", dr, conn, t, ColunasPessoa);
-                dr.IDLOCAL = NovaChave("SELECT COALESCE(MAX(IDLOCAL), 0) + 1 FROM ESCLOCAL", conn, t);
+                dr.IDLOCAL = AcessoDados.NovaChave("ESCLOCAL", "IDLOCAL", conn, t);
                 AcessoDados.Inserir("ESCLOCAL", "IDLOCAL", dr, conn, t, ColunasLocal);
             }
             else if (acao == AcoesPagina.Alterar)
@@ -94,12 +94,6 @@ namespace Configuracoes.Classes.EscLocal
         private static string Parte(string texto)
         {
             return string.IsNullOrEmpty(texto) ? null : "%" + texto.Trim() + "%";
-        }
-
-        private static decimal NovaChave(string sql, OracleConnection conn, OracleTransaction t)
-        {
-            using (OracleCommand cmd = new OracleCommand(sql, conn, t))
-                return Convert.ToDecimal(cmd.ExecuteScalar());
         }
 
         private static void Excluir(string sql, decimal id, OracleConnection conn, OracleTransaction t)

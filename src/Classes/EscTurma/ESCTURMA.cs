@@ -50,8 +50,7 @@ namespace Configuracoes.Classes.EscTurma
             if (acao == AcoesPagina.Incluir)
             {
                 if (row.IDTURMA <= 0)
-                    using (OracleCommand cmd = new OracleCommand("SELECT COALESCE(MAX(IDTURMA), 0) + 1 FROM ESCTURMA", conn, t))
-                        row.IDTURMA = Convert.ToDecimal(cmd.ExecuteScalar());
+                    row.IDTURMA = AcessoDados.NovaChave("ESCTURMA", "IDTURMA", conn, t);
                 AcessoDados.Inserir("ESCTURMA", "IDTURMA", row, conn, t, Colunas);
             }
             else if (acao == AcoesPagina.Alterar)

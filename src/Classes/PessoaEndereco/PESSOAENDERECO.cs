@@ -32,9 +32,7 @@ namespace Configuracoes.Classes.PessoaEndereco
             string logradouro, string numero, string bairro, string complemento, string cep, decimal situacao, decimal principal,
             decimal tipo, OracleConnection conn, OracleTransaction t)
         {
-            decimal id;
-            using (OracleCommand cmd = new OracleCommand("SELECT COALESCE(MAX(IDPESSOAENDERECO), 0) + 1 FROM PESSOAENDERECO", conn, t))
-                id = Convert.ToDecimal(cmd.ExecuteScalar());
+            decimal id = AcessoDados.NovaChave("PESSOAENDERECO", "IDPESSOAENDERECO", conn, t);
             object[] valores = { idPessoa, id, idPais, uf, idMunicipio, logradouro, numero, bairro, complemento, cep, situacao, principal, tipo };
             using (OracleCommand cmd = new OracleCommand("INSERT INTO PESSOAENDERECO (" + string.Join(", ", Colunas) + ") VALUES (:" + string.Join(", :", Colunas) + ")", conn, t))
             {
