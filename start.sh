@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the site on 127.0.0.1: builds (unless NO_BUILD=1), creates the stand-in databases in DATA_DIR when
-# missing, then runs fastcgi-mono-server4 (applications /Configuracoes and /ControleAcesso) behind nginx.
+# missing, then runs fastcgi-mono-server4 (applications /Configuracoes, /ControleAcesso and /VTManager) behind nginx.
 # Settings: PORT (default 8080), FCGI_PORT (default PORT+1), DATA_DIR (default ./data).
 # Stays in the foreground; Ctrl-C stops both servers.
 set -euo pipefail
@@ -49,7 +49,7 @@ http {
 CONF
 
 cd "$DATA_DIR"   # the connection strings name the database files relative to this folder
-fastcgi-mono-server4 --applications="/Configuracoes:$ROOT/src,/ControleAcesso:$ROOT/stubs/ControleAcesso" \
+fastcgi-mono-server4 --applications="/Configuracoes:$ROOT/src,/ControleAcesso:$ROOT/stubs/ControleAcesso,/VTManager:$ROOT/stubs/ControleAcesso" \
   --socket="tcp:127.0.0.1:$FCGI_PORT" > "$DATA_DIR/fastcgi.log" 2>&1 &
 FCGI=$!
 nginx -c "$NG/nginx.conf" &

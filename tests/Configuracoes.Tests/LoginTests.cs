@@ -24,6 +24,15 @@ namespace Configuracoes.Tests
         }
 
         [Fact]
+        public void MenuEntregaOUsuarioAoControleDeAcesso()
+        {
+            var nav = new Navegador(site).Entra().ClicaLink("CONTROLE DE ACESSO");
+
+            Assert.Equal("/ControleAcesso/", nav.Url.AbsolutePath);
+            Assert.True(nav.Contem("ADMINISTRADOR"));
+        }
+
+        [Fact]
         public void LoginDesconhecidoERecusado()
         {
             var nav = new Navegador(site).Abre("/Configuracoes/").Preenche("txtLogin", "ninguem").Clica("btnEntrar");
