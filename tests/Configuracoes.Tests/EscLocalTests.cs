@@ -56,11 +56,13 @@ namespace Configuracoes.Tests
         [Fact]
         public void AlteraNomeFantasiaEVeNaNovaPesquisa()
         {
-            var nav = NovaEscola(site, "ESCOLA ALTERADA TESTE").Clica("btnSalvarFechar");
+            var nav = NovaEscola(site, "ESCOLA ALTERADA TESTE").Preenche("txtObservacao", "obs um").Clica("btnSalvarFechar");
 
             AbreEscola(nav, "ESCOLA ALTERADA TESTE", "btnAlterar").Preenche("txtNomeFantasia", "Fantasia Nova").Clica("btnSalvarFechar");
 
             Assert.NotNull(Pesquisa(nav, "ESCOLA ALTERADA TESTE").Linha("grdConsulta", "FANTASIA NOVA"));
+            // The observation shown and posted back by the alteration is kept exactly as typed.
+            Assert.Equal("obs um", site.Consulta("SELECT OBSERVACAO FROM PESSOA WHERE NOMEPESSOA = 'ESCOLA ALTERADA TESTE'"));
         }
 
         [Fact]
