@@ -46,7 +46,9 @@ CREATE TABLE AUDITORIA (
   HOST TEXT,
   URL TEXT,
   FUNCIONALIDADE INTEGER NOT NULL,
-  DATAHORA TEXT NOT NULL                   -- 'yyyy-MM-dd HH:mm:ss'
+  DATAHORA TEXT NOT NULL,                  -- 'yyyy-MM-dd HH:mm:ss'
+  ID1 INTEGER,                             -- the record saved, as the history buttons pass it (Id1, Id2):
+  ID2 INTEGER                              -- keyed by the triggers of the module's tables
 );
 CREATE INDEX IX_AUDITORIA_FUNC ON AUDITORIA (SIGLAMODULO, FUNCIONALIDADE);
 

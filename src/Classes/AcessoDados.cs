@@ -58,11 +58,18 @@ namespace Configuracoes.Classes
             return itens.ToArray();
         }
 
-        /// <summary>The key of a new row: MAX(coluna) + 1 of tabela, on the caller's transaction.</summary>
+        /// <summary>
+        /// The key of a new row: MAX(coluna) + 1 of tabela, on the caller's transaction; past the highest key ever
+        /// given where tabela is AUTOINCREMENT (sqlite_sequence), so a deleted row's key is not given again.
+        /// </summary>
         public static decimal NovaChave(string tabela, string coluna, OracleConnection conn, OracleTransaction tran)
         {
-            using (OracleCommand cmd = new OracleCommand("SELECT COALESCE(MAX(" + coluna + "), 0) + 1 FROM " + tabela, conn, tran))
+            using (OracleCommand cmd = new OracleCommand("SELECT MAX(COALESCE(MAX(" + coluna + "), 0), " +
+                "COALESCE((SELECT SEQ FROM SQLITE_SEQUENCE WHERE NAME = :TABELA), 0)) + 1 FROM " + tabela, conn, tran))
+            {
+                cmd.Parameters.AddWithValue("TABELA", tabela);
                 return System.Convert.ToDecimal(cmd.ExecuteScalar());
+            }
         }
 
         /// <summary>INSERT INTO tabela (chave, colunas) with the row's values.</summary>

@@ -48,10 +48,13 @@ namespace Configuracoes.Tests
             Assert.NotNull(cad.Linha("grdEndereco", "CAMPINAS"));
             Assert.NotNull(cad.Linha("grdTelefone", "RUA DO TESTE"));
 
-            // The history of the addresses tab lists the save.
+            // The history of the addresses tab lists this school's save only, not another school's.
+            var outra = EscLocalTests.NovaEscola(site, "OUTRA ESCOLA COM ENDERECO");
+            PopUp(outra, "btnIncluirEnd", "ddlMunicipio", "2", "txtLogradouro", "RUA DA OUTRA", "txtNumero", "1");
+            outra.Clica("btnGeraPostBack").Clica("btnSalvarFechar");
             var historico = cad.Preenche("ASPxPageControl1$active", "1").Clica("btnHistorico").Quadro();
             Assert.Contains("Func=2", historico.Url.Query);
-            Assert.True(historico.Contem("ADMINISTRADOR"));
+            Assert.Single(Regex.Matches(historico.Html, "ADMINISTRADOR"));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
-// Stand-in for the access-control module: audit history of one module feature (query string Sigla, Func, Titulo).
+// Stand-in for the access-control module: audit history of one record of a module feature (query string Sigla, Func,
+// Id1 and, where given, Id2, Titulo).
 using System;
 using System.Configuration;
 using System.Data;
@@ -27,10 +28,14 @@ namespace ControleAcesso.WebForms.Auditoria
             using (OracleCommand cmd = new OracleCommand(
                 "SELECT strftime('%d/%m/%Y %H:%M:%S', A.DATAHORA) AS DATAHORA, U.NOMECOMPLETO, A.HOST, A.URL " +
                 "FROM AUDITORIA A JOIN USUARIO U ON U.IDUSUARIO = A.IDUSUARIO " +
-                "WHERE A.SIGLAMODULO = :SIGLA AND A.FUNCIONALIDADE = :FUNC ORDER BY A.DATAHORA DESC, A.IDAUDITORIA DESC", conn))
+                "WHERE A.SIGLAMODULO = :SIGLA AND A.FUNCIONALIDADE = :FUNC AND A.ID1 = :ID1" +
+                (Request.QueryString["Id2"] == null ? "" : " AND A.ID2 = :ID2") + " ORDER BY A.DATAHORA DESC, A.IDAUDITORIA DESC", conn))
             {
                 cmd.Parameters.AddWithValue("SIGLA", Request.QueryString["Sigla"]);
                 cmd.Parameters.AddWithValue("FUNC", funcionalidade);
+                cmd.Parameters.AddWithValue("ID1", Request.QueryString["Id1"]);
+                if (Request.QueryString["Id2"] != null)
+                    cmd.Parameters.AddWithValue("ID2", Request.QueryString["Id2"]);
                 new OracleDataAdapter(cmd).Fill(dados);
             }
 
