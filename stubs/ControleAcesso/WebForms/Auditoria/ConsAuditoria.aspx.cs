@@ -22,6 +22,7 @@ namespace ControleAcesso.WebForms.Auditoria
 
             int funcionalidade;
             int.TryParse(Request.QueryString["Func"], out funcionalidade);
+            string id2 = Request.QueryString["Id2"];
 
             DataTable dados = new DataTable();
             using (OracleConnection conn = new OracleConnection(ConfigurationManager.ConnectionStrings["ConnectionStringOracleProvider"].ConnectionString))
@@ -29,13 +30,13 @@ namespace ControleAcesso.WebForms.Auditoria
                 "SELECT strftime('%d/%m/%Y %H:%M:%S', A.DATAHORA) AS DATAHORA, U.NOMECOMPLETO, A.HOST, A.URL " +
                 "FROM AUDITORIA A JOIN USUARIO U ON U.IDUSUARIO = A.IDUSUARIO " +
                 "WHERE A.SIGLAMODULO = :SIGLA AND A.FUNCIONALIDADE = :FUNC AND A.ID1 = :ID1" +
-                (Request.QueryString["Id2"] == null ? "" : " AND A.ID2 = :ID2") + " ORDER BY A.DATAHORA DESC, A.IDAUDITORIA DESC", conn))
+                (id2 == null ? "" : " AND A.ID2 = :ID2") + " ORDER BY A.DATAHORA DESC, A.IDAUDITORIA DESC", conn))
             {
                 cmd.Parameters.AddWithValue("SIGLA", Request.QueryString["Sigla"]);
                 cmd.Parameters.AddWithValue("FUNC", funcionalidade);
                 cmd.Parameters.AddWithValue("ID1", Request.QueryString["Id1"]);
-                if (Request.QueryString["Id2"] != null)
-                    cmd.Parameters.AddWithValue("ID2", Request.QueryString["Id2"]);
+                if (id2 != null)
+                    cmd.Parameters.AddWithValue("ID2", id2);
                 new OracleDataAdapter(cmd).Fill(dados);
             }
 
