@@ -77,7 +77,8 @@ namespace System.Data.OracleClient
             Inner = connection.Inner.BeginTransaction();
         }
 
-        protected override DbConnection DbConnection { get { return connection; } }
+        // Null once the transaction is committed or rolled back.
+        protected override DbConnection DbConnection { get { return Inner.Connection == null ? null : connection; } }
         public override IsolationLevel IsolationLevel { get { return Inner.IsolationLevel; } }
         public override void Commit() { Inner.Commit(); }
         public override void Rollback() { Inner.Rollback(); }

@@ -58,6 +58,20 @@ namespace Configuracoes.Tests
         }
 
         [Fact]
+        public void EnderecoAlteradoMantemOTipo()
+        {
+            var cad = EscLocalTests.NovaEscola(site, "ESCOLA TIPO ENDERECO");
+            PopUp(cad, "btnIncluirEnd", "ddlTipoEndereco", "3", "ddlMunicipio", "2", "txtLogradouro", "RUA DO TIPO", "txtNumero", "1");
+            cad.Clica("btnGeraPostBack").Clica("btnSalvarFechar");
+
+            EscLocalTests.AbreEscola(cad, "ESCOLA TIPO ENDERECO", "btnAlterar");
+            PopUp(cad.Preenche("grdEndereco$sel", cad.Linha("grdEndereco", "RUA DO TIPO")), "btnAlterarEnd", "txtNumero", "2");
+            cad.Clica("btnGeraPostBack").Clica("btnSalvarFechar");
+
+            Assert.Equal("3 2", site.Consulta("SELECT E.TIPO || ' ' || E.NUMERO FROM PESSOAENDERECO E JOIN PESSOA P ON P.IDPESSOA = E.IDPESSOA WHERE P.NOMEPESSOA = 'ESCOLA TIPO ENDERECO'"));
+        }
+
+        [Fact]
         public void EmailExcluidoDaEscolaSomeAoSalvar()
         {
             var cad = EscLocalTests.NovaEscola(site, "ESCOLA COM EMAIL");

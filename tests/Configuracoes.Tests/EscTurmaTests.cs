@@ -59,6 +59,18 @@ namespace Configuracoes.Tests
         }
 
         [Fact]
+        public void AlteraTurmaSemHorarioGravaOHorario()
+        {
+            var n = NovaTurma().Preenche("txtCodTurma", "3s").Clica("btnSalvarFechar");
+            long id = site.Conta("SELECT IDTURMA FROM ESCTURMA WHERE CODTURMA = '3S' AND IDLOCAL = 1");
+            site.Consulta("DELETE FROM ESCTURMAHOR WHERE IDTURMA = @p0", id);
+
+            n.Preenche("txtCodTurma", "3S").Clica("btnPesquisar").Clica("btnAlterar");
+            n.Marca("chkSEG_NOT", true).Clica("btnSalvarFechar");
+            Assert.Equal(1, site.Conta("SELECT SEG_NOT FROM ESCTURMAHOR WHERE IDTURMA = @p0", id));
+        }
+
+        [Fact]
         public void TemplateComSabadoEmSerieSemSabadoERecusado()
         {
             var n = NovaTurma().Preenche("ddlTemplate", "1").Clica("btnAplicar");

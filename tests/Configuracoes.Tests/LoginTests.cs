@@ -30,6 +30,11 @@ namespace Configuracoes.Tests
 
             Assert.Equal("/ControleAcesso/", nav.Url.AbsolutePath);
             Assert.True(nav.Contem("ADMINISTRADOR"));
+            Assert.True(nav.Contem("Módulo: ControleAcesso"));
+
+            nav = new Navegador(site).Entra().ClicaLink("VT MANAGER");
+            Assert.Equal("/VTManager/", nav.Url.AbsolutePath);
+            Assert.True(nav.Contem("Módulo: VTManager"));
         }
 
         [Fact]

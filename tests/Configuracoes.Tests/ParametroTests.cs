@@ -63,6 +63,20 @@ namespace Configuracoes.Tests
         }
 
         [Fact]
+        public void EdicaoMostraOsValoresEGuardaOParametroSemCampo()
+        {
+            site.Consulta("INSERT INTO PARAMETRO (IDPARAMETRO, IDEMPRESA, SIGLA, GRUPOPARAMETRO, NOMEPARAMETRO, VALORPARAMETRO, ANO) " +
+                "SELECT MAX(IDPARAMETRO) + 1, 1, 'VT', 'VTMANAGER', 'LISTACODPDVPARCEIRO', '7;8', 2024 FROM PARAMETRO");
+            var n = new Navegador(site).Entra().Abre(Pagina + "?acao=8");
+            Assert.Equal(Valor("REMESSASEQUENCIA"), Campo(n, "txtRemessaSequenciaBradesco"));
+
+            n.Preenche("txtEmailCopia", "copia@exemplo.com.br").Clica("btnSalvarFechar");
+            Assert.EndsWith("/Configuracoes/Default.aspx", n.Url.AbsolutePath);
+            Assert.Equal("copia@exemplo.com.br", Valor("EMAILCOPIA"));
+            Assert.Equal("7;8", Valor("LISTACODPDVPARCEIRO"));
+        }
+
+        [Fact]
         public void NovaSessaoAlteraSoALinhaMudada()
         {
             new Navegador(site).Entra().Abre(Pagina).Preenche("txtEmailSMTP", "smtp1.exemplo.com.br").Clica("btnSalvarFechar");

@@ -58,12 +58,12 @@ namespace Configuracoes.Classes.EscTurma
             return row.IDTURMA.ToString();
         }
 
-        /// <summary>Inserts (Incluir) or updates (Alterar) the class's schedule row and records the audit. Returns the IDTURMA.</summary>
+        /// <summary>Inserts (Incluir, or a new row) or updates (Alterar) the class's schedule row and records the audit. Returns the IDTURMA.</summary>
         public string Gravar(DsESCTURMA.ESCTURMAHORRow row, AcoesPagina acao, OracleConnection conn, OracleTransaction t,
             decimal idEmpresa, decimal idUsuario, string sigla, string host, string url)
         {
             Auditar(DomFuncionalidadeModuloCF.ESC_TURMAHOR, conn, t, idEmpresa, idUsuario, sigla, host, url);
-            if (acao == AcoesPagina.Incluir)
+            if (acao == AcoesPagina.Incluir || row.RowState == System.Data.DataRowState.Detached)
                 AcessoDados.Inserir("ESCTURMAHOR", "IDTURMA", row, conn, t, Horarios);
             else if (acao == AcoesPagina.Alterar)
                 AcessoDados.Atualizar("ESCTURMAHOR", "IDTURMA", row, conn, t, Horarios);

@@ -72,14 +72,14 @@ namespace Configuracoes.Library.UserControls
                 if (e.Item.Text == "CONTROLE DE ACESSO")
                 {
                     // Passes the session identity to the other module through an authentication
-                    // cookie. Both branches set idModulo=ControleAcesso, and all the listed
-                    // session values must be present or ToString throws.
+                    // cookie. Each branch sets idModulo to the module it opens, and all the
+                    // listed session values must be present or ToString throws.
                     Utils.Classes.Seguranca.CriarCookieAutenticacao(Page, SessionsRep.GetSession(Page, Sessoes.LoginUsuario_Logado).ToString(), 80, "idModulo=ControleAcesso&idUsuario=" + SessionsRep.GetSession(Page, Sessoes.IdUsuario_Logado).ToString() + "&NomeCompleto=" + SessionsRep.GetSession(Page, Sessoes.NomeUsuario_Logado).ToString() + "&AlteraSenha=" + SessionsRep.GetSession(Page, Sessoes.AlteraSenha_Login).ToString() + "&idEmpresa=" + SessionsRep.GetSession(Page, Sessoes.IdEmpresa_Logado).ToString() + "&nomeEmpresa=" + SessionsRep.GetSession(Page, Sessoes.NomeEmpresa_Logado).ToString() + "&dataHoraLogon=" + SessionsRep.GetSession(Page, Sessoes.DataHora_Logon).ToString());
                     Response.Redirect("/ControleAcesso/");
                 }
                 else if (e.Item.Text == "VT MANAGER")
                 {
-                    Utils.Classes.Seguranca.CriarCookieAutenticacao(Page, SessionsRep.GetSession(Page, Sessoes.LoginUsuario_Logado).ToString(), 80, "idModulo=ControleAcesso&idUsuario=" + SessionsRep.GetSession(Page, Sessoes.IdUsuario_Logado).ToString() + "&NomeCompleto=" + SessionsRep.GetSession(Page, Sessoes.NomeUsuario_Logado).ToString() + "&AlteraSenha=" + SessionsRep.GetSession(Page, Sessoes.AlteraSenha_Login).ToString() + "&idEmpresa=" + SessionsRep.GetSession(Page, Sessoes.IdEmpresa_Logado).ToString() + "&nomeEmpresa=" + SessionsRep.GetSession(Page, Sessoes.NomeEmpresa_Logado).ToString() + "&dataHoraLogon=" + SessionsRep.GetSession(Page, Sessoes.DataHora_Logon).ToString());
+                    Utils.Classes.Seguranca.CriarCookieAutenticacao(Page, SessionsRep.GetSession(Page, Sessoes.LoginUsuario_Logado).ToString(), 80, "idModulo=VTManager&idUsuario=" + SessionsRep.GetSession(Page, Sessoes.IdUsuario_Logado).ToString() + "&NomeCompleto=" + SessionsRep.GetSession(Page, Sessoes.NomeUsuario_Logado).ToString() + "&AlteraSenha=" + SessionsRep.GetSession(Page, Sessoes.AlteraSenha_Login).ToString() + "&idEmpresa=" + SessionsRep.GetSession(Page, Sessoes.IdEmpresa_Logado).ToString() + "&nomeEmpresa=" + SessionsRep.GetSession(Page, Sessoes.NomeEmpresa_Logado).ToString() + "&dataHoraLogon=" + SessionsRep.GetSession(Page, Sessoes.DataHora_Logon).ToString());
                     Response.Redirect("/VTManager/");
                 }
             }

@@ -444,9 +444,9 @@ namespace Configuracoes.WebForms.Cartao
                                 catch (Exception ex)
                                 {
                                     // If Open or BeginTransaction failed, transProdata is still
-                                    // null here and Rollback throws a NullReferenceException that
-                                    // replaces the original error.
-                                    transProdata.Rollback();
+                                    // null here and there is nothing to roll back.
+                                    if (transProdata != null)
+                                        transProdata.Rollback();
                                     throw new Exception(ex.Message);
                                 }
                                 finally
@@ -467,9 +467,10 @@ namespace Configuracoes.WebForms.Cartao
                         }
                         catch (Exception ex)
                         {  
-                            // trans is null if con.Open failed, which gives the same null-rollback
-                            // problem as the inner catch.
-                            trans.Rollback();
+                            // trans is null if con.Open failed, and has no connection once
+                            // committed: then there is nothing to roll back.
+                            if (trans != null && trans.Connection != null)
+                                trans.Rollback();
                             throw new Exception(ex.Message);
                         }
                         finally

@@ -381,8 +381,9 @@ namespace Configuracoes.WebForms.EscTurma
 
                                 rowESCTURMA.IDUSUARIO = this.IdUsuarioLogado;
                                 // On update, the existing schedule row is loaded so it can be
-                                // overwritten. This takes the first row returned for the class.
-                                rowESCTURMAHOR = DAOEscTurma.GetEscTurmaHor(this.codigo)[0];
+                                // overwritten; a class saved without one gets a new row.
+                                Classes.EscTurma.DsESCTURMA.ESCTURMAHORDataTable horarios = DAOEscTurma.GetEscTurmaHor(this.codigo);
+                                rowESCTURMAHOR = horarios.Rows.Count > 0 ? horarios[0] : horarios.NewESCTURMAHORRow();
                             }
                             // Grava primeiro a tabela ESCTURMA
                             this.codigo = DAOEscTurma.Gravar(rowESCTURMA, Utilitarios.GetAcao(), minhaConnection, ot, this.IdEmpresaLogada, this.IdUsuarioLogado, this.SiglaModulo, this.Page.Request.UserHostName, this.Page.Request.Url.ToString());
@@ -420,7 +421,8 @@ namespace Configuracoes.WebForms.EscTurma
                         }
                         catch
                         {
-                            ot.Rollback();
+                            if (ot != null)
+                                ot.Rollback();
 
                             throw;
                         }

@@ -141,7 +141,7 @@ namespace Configuracoes.WebForms.Parametro
 
                 // Chooses between the cleared-form setup and loading the stored values, based on
                 // the page action from the query string.
-                if (Utilitarios.GetAcao() == AcoesPagina.Editar)
+                if (Utilitarios.GetAcao() == AcoesPagina.Incluir)
                 {
                     PreparaInclusao();
                 }
@@ -328,8 +328,8 @@ namespace Configuracoes.WebForms.Parametro
             }
             else
             {
-                // Null tells Salvar there is no control for this name. On a new row this means no
-                // row is created.
+                // Null tells Salvar there is no control for this name: no row is created, and a
+                // stored row is kept as it is.
                 return null;
             }
         }
@@ -588,8 +588,9 @@ namespace Configuracoes.WebForms.Parametro
                     else
                     {
                         // Compares as strings, so only a real text change marks the row for
-                        // update. A DBNull value compares as "".
-                        if (!drs[0]["VALORPARAMETRO"].ToString().Equals(ObtemValorObjeto(nomeparametro)))
+                        // update. A DBNull value compares as "". A name with no control (null)
+                        // keeps its stored row.
+                        if (ObtemValorObjeto(nomeparametro) != null && !drs[0]["VALORPARAMETRO"].ToString().Equals(ObtemValorObjeto(nomeparametro)))
                         {
                             drs[0]["VALORPARAMETRO"] = ObtemValorObjeto(nomeparametro);
                             // Reloads the row's values by primary key without accepting changes,

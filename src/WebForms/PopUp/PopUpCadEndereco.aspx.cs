@@ -22,11 +22,10 @@ namespace Configuracoes.WebForms.PopUp
                     return Utilitarios.GetSession<decimal>(Page, "idPessoaEndereco", false);
                 else
                 {
-                    // With no id in the session, a number from 1 to 9999 is returned, because
-                    // Random.Next excludes its upper bound. The value is not stored here, so it
-                    // lasts only as long as the caller keeps it.
-                    Random random = new Random();
-                    return random.Next(1, 10000);
+                    // With no id in the session, a temporary key (<= 0, not used in the list) is
+                    // returned. The value is not stored here, so it lasts only as long as the
+                    // caller keeps it.
+                    return PopUpCadEnderecoEletronico.ChaveTemporaria(pessoaEndereco, "IDPESSOAENDERECO");
                 }
             }
             set { Utilitarios.AddSession(this, "idPessoaEndereco", value); }
@@ -211,6 +210,7 @@ namespace Configuracoes.WebForms.PopUp
 
                 rbPrincipal.SelectedValue = drEndereco.PRINCIPAL.ToString();
                 rbSituacao.SelectedValue = drEndereco.SITUACAO.ToString();
+                ddlTipoEndereco.SelectedValue = drEndereco.TIPO.ToString();
 
                 // The state list can be edited only when the saved country is the company's
                 // default country. This matches what atualizaUF does when the country changes.
@@ -228,8 +228,8 @@ namespace Configuracoes.WebForms.PopUp
         {
             ddlTipoEndereco.Items.Clear();
             ddlTipoEndereco.Items.AddRange(Dominio.GetDominio(Dominio.Dominios.DomTipoEndereco));
-            // New and edited forms both start with address type "2" selected. In edit mode the
-            // type is not restored from the row.
+            // New and edited forms both start with address type "2" selected. In edit mode
+            // PreparaAlteracao then selects the row's type.
             this.ddlTipoEndereco.SelectedValue = "2";
         }
 
