@@ -44,5 +44,12 @@ namespace Configuracoes.WebForms
             get { return (string[])SessionsRep.GetSession(this, Sessoes.Filtros_Pesquisa); }
             set { SessionsRep.AddSession(this, Sessoes.Filtros_Pesquisa, value); }
         }
+
+        /// <summary>A key &lt;= 0 not used in the list: rows a pop-up adds to a school's list until the school is saved.</summary>
+        protected static decimal ChaveTemporaria(DataTable lista, string coluna)
+        {
+            object menor = lista.Compute("MIN(" + coluna + ")", "");
+            return Math.Min(0, menor == DBNull.Value ? 0 : Convert.ToDecimal(menor)) - 1;
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace Configuracoes.WebForms.PopUp
                     // With no id in the session, a temporary key (<= 0, not used in the list) is
                     // returned. The value is not stored here, so it lasts only as long as the
                     // caller keeps it.
-                    return PopUpCadEnderecoEletronico.ChaveTemporaria(pessoaEndereco, "IDPESSOAENDERECO");
+                    return ChaveTemporaria(pessoaEndereco, "IDPESSOAENDERECO");
                 }
             }
             set { Utilitarios.AddSession(this, "idPessoaEndereco", value); }

@@ -39,13 +39,6 @@ namespace Configuracoes.WebForms.PopUp
 
         private decimal idPessoaEnderecoEletronico { get { return Convert.ToDecimal(Request.QueryString["IdPessoaEnderecoEletronico"]); } }
 
-        /// <summary>A key &lt;= 0 not used in the list: rows added here until the school is saved.</summary>
-        internal static decimal ChaveTemporaria(DataTable lista, string coluna)
-        {
-            object menor = lista.Compute("MIN(" + coluna + ")", "");
-            return Math.Min(0, menor == DBNull.Value ? 0 : Convert.ToDecimal(menor)) - 1;
-        }
-
         protected void Page_Load(object sender, EventArgs e)
         {
             ((Configuracoes.Library.MasterPages.PopUpCadastro)Master).Titulo = Utilitarios.GetAcao() == AcoesPagina.Alterar ? "Alterar Endereço Eletrônico" : "Incluir Endereço Eletrônico";

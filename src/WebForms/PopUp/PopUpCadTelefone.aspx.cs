@@ -98,7 +98,7 @@ namespace Configuracoes.WebForms.PopUp
                     // Temporary key <= 0, unique in the list; the save gives the real one.
                     dr = pessoaTelefone.NewPESSOATELEFONE_CONSULTARow();
                     dr.IDPESSOA = idPessoa;
-                    dr.IDPESSOATELEFONE = PopUpCadEnderecoEletronico.ChaveTemporaria(pessoaTelefone, "IDPESSOATELEFONE");
+                    dr.IDPESSOATELEFONE = ChaveTemporaria(pessoaTelefone, "IDPESSOATELEFONE");
                 }
                 else
                     dr = pessoaTelefone.FindByIDPESSOAIDPESSOATELEFONE(idPessoa, idPessoaTelefone);
