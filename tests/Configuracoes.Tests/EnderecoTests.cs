@@ -4,7 +4,7 @@ using Xunit;
 namespace Configuracoes.Tests
 {
     /// <summary>
-    /// A school's addresses, phones and e-mails (issue 6): the pop-ups are opened in the same browser
+    /// A school's addresses, phones and e-mails: the pop-ups are opened in the same browser
     /// session, as the page's iframe is, and CadEscLocal is refreshed through its hidden button.
     /// </summary>
     [Collection("Site")]

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Configuracoes.Tests
 {
-    /// <summary>Schools (issue 5): search, include, alter, delete, and the CNPJ check on save.</summary>
+    /// <summary>Schools: search, include, alter, delete, and the CNPJ check on save.</summary>
     [Collection("Site")]
     public class EscLocalTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Configuracoes.Tests
 {
-    /// <summary>Users related to a school (issue 7): the seeded external user 2 and school 1.</summary>
+    /// <summary>Users related to a school: the seeded external user 2 and school 1.</summary>
     [Collection("Site")]
     public class EscLocalUsuarioTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Configuracoes.Tests
 {
-    /// <summary>Classes (issue 8): ConsEscTurma and CadEscTurma with the seeded school 1, series 1º ANO (no weekends).</summary>
+    /// <summary>Classes: ConsEscTurma and CadEscTurma with the seeded school 1, series 1º ANO (no weekends).</summary>
     [Collection("Site")]
     public class EscTurmaTests
     {

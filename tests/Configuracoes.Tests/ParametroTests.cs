@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Configuracoes.Tests
 {
-    /// <summary>System parameters (issue 9): CadParametro loads and saves the company's VTMANAGER/VT rows.</summary>
+    /// <summary>System parameters: CadParametro loads and saves the company's VTMANAGER/VT rows.</summary>
     [Collection("Site")]
     public class ParametroTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Configuracoes.Tests
 {
-    /// <summary>Card pre-registration confirmation (issue 10): ConfirmPreCadastro and the export to the card system (prodata.db).</summary>
+    /// <summary>Card pre-registration confirmation: ConfirmPreCadastro and the export to the card system (prodata.db).</summary>
     [Collection("Site")]
     public class PreCadastroTests
     {
