@@ -201,21 +201,21 @@ namespace Configuracoes.WebForms.Cartao
                         // Card code is ISS_ID.CD_ID.CRD_SNR with CD_ID padded to 2 digits and
                         // CRD_SNR to 8. For example, ISS_ID 3, CD_ID 4 and CRD_SNR 1234 give
                         // "3.04.00001234".
-                        txtCodCartao.Text = (dadosPreCadastro[0].IsISS_IDNull()) ? "" : dadosPreCadastro[0].ISS_ID.ToString() + "." + dadosPreCadastro[0].CD_ID.ToString().PadLeft(2, '0').ToString() + "." + dadosPreCadastro[0].CRD_SNR.ToString().PadLeft(8, '0').ToString();
+                        txtCodCartao.Text = (dadosPreCadastro[0].IsISS_IDNull()) ? "" : dadosPreCadastro[0].ISS_ID.ToString() + "." + dadosPreCadastro[0].CD_ID.ToString().PadLeft(2, '0') + "." + dadosPreCadastro[0].CRD_SNR.ToString().PadLeft(8, '0');
                         txtCodUsuario.Text = (dadosPreCadastro[0].IsUSR_IDNull()) ? "" : dadosPreCadastro[0].USR_ID.ToString();
-                        txtNome.Text = dadosPreCadastro[0].NOME.ToString().ToUpper();
+                        txtNome.Text = dadosPreCadastro[0].NOME.ToUpper();
                         rbSexo.SelectedValue = dadosPreCadastro[0].SEXO;
                         txtDataNasc.Text = (dadosPreCadastro[0].DATANASCIMENTO).ToString("dd/MM/yyyy");
-                        txtNomeMae.Text = dadosPreCadastro[0].NOMEMAE.ToString().ToUpper();
+                        txtNomeMae.Text = dadosPreCadastro[0].NOMEMAE.ToUpper();
                         // Throws if the stored municipality is not among those loaded for the
                         // default UF.
                         ddlMunicipio.SelectedValue = dadosPreCadastro[0].IDMUNICIPIO.ToString().ToUpper();
-                        txtLogradouro.Text = dadosPreCadastro[0].LOGRADOURO.ToString().ToUpper();
-                        txtNumero.Text = dadosPreCadastro[0].NUMERO.ToString().ToUpper();
-                        txtBairro.Text = dadosPreCadastro[0].BAIRRO.ToString().ToUpper();
-                        txtCEP.Text = dadosPreCadastro[0].CEP.ToString().ToUpper();
+                        txtLogradouro.Text = dadosPreCadastro[0].LOGRADOURO.ToUpper();
+                        txtNumero.Text = dadosPreCadastro[0].NUMERO.ToUpper();
+                        txtBairro.Text = dadosPreCadastro[0].BAIRRO.ToUpper();
+                        txtCEP.Text = dadosPreCadastro[0].CEP.ToUpper();
                         txtFone1.Text = dadosPreCadastro[0].FONE1;
-                        txtLocalRet.Text = (dadosPreCadastro[0].IsLOCALRETNull()) ? "" : dadosPreCadastro[0].LOCALRET.ToString().ToUpper(); 
+                        txtLocalRet.Text = (dadosPreCadastro[0].IsLOCALRETNull()) ? "" : dadosPreCadastro[0].LOCALRET.ToUpper(); 
                         if (!dadosPreCadastro[0].IsRGNUMERONull()) txtRGNumero.Text = dadosPreCadastro[0].RGNUMERO;
                         if (!dadosPreCadastro[0].IsRGORGAONull()) ddlRGOrgao.SelectedValue = dadosPreCadastro[0].RGORGAO.ToString();
                         if (!dadosPreCadastro[0].IsRGUFNull()) txtRGUF.Text = dadosPreCadastro[0].RGUF;
@@ -223,7 +223,7 @@ namespace Configuracoes.WebForms.Cartao
                         if (!dadosPreCadastro[0].IsNOMEPAINull()) txtNomePai.Text = dadosPreCadastro[0].NOMEPAI;        
                         if (!dadosPreCadastro[0].IsFONE2Null()) txtFone2.Text = dadosPreCadastro[0].FONE2;
                         if (!dadosPreCadastro[0].IsEMAILNull()) txtEmail.Text = dadosPreCadastro[0].EMAIL;
-                        if (!dadosPreCadastro[0].IsCOMPLEMENTONull()) txtComplemento.Text = dadosPreCadastro[0].COMPLEMENTO.ToString().ToUpper();                        
+                        if (!dadosPreCadastro[0].IsCOMPLEMENTONull()) txtComplemento.Text = dadosPreCadastro[0].COMPLEMENTO.ToUpper();                        
                         // Locking the protocol box and the Exibir button keeps the ViewState row
                         // matched to what is on screen until Confirm or Cancel reset the form.
                         pnlPreCadastro.Visible = true;
@@ -391,12 +391,11 @@ namespace Configuracoes.WebForms.Cartao
                                     transProdata = conProdata.BeginTransaction();
 
                                     Configuracoes.Classes.Municipio.MUNICIPIO municipio = new Configuracoes.Classes.Municipio.MUNICIPIO();
-                                    Configuracoes.Classes.Municipio.DsMUNICIPIO.MUNICIPIODataTable dataTable = new Configuracoes.Classes.Municipio.DsMUNICIPIO.MUNICIPIODataTable();
 
                                     // The municipality's UF and name are looked up by id because
                                     // the export takes text values, not the local id. The first
                                     // row is assumed to exist.
-                                    dataTable = municipio.GetMunicipio(dados.IDMUNICIPIO.ToString(), null, null, null, null, null);
+                                    Configuracoes.Classes.Municipio.DsMUNICIPIO.MUNICIPIODataTable dataTable = municipio.GetMunicipio(dados.IDMUNICIPIO.ToString(), null, null, null, null, null);
 
                                     // RG issuer codes are mapped to "SSP" or "SJ", and any other
                                     // code becomes "Outros". A missing CD_ID defaults to 4. The
@@ -409,10 +408,10 @@ namespace Configuracoes.WebForms.Cartao
                                         (!dados.IsNOMEPAINull()) ? dados.NOMEPAI : null,
                                         (!dados.IsRGNUMERONull()) ? dados.RGNUMERO : null,
                                         (!dados.IsRGUFNull()) ? dados.RGUF : null,
-                                        (dados.IsRGORGAONull() ? null : (dados.RGORGAO == (decimal)Classes.Dominio.DomOrgaoEmissorRG.SSP.GetHashCode()) ? "SSP" : (dados.RGORGAO == (decimal)Classes.Dominio.DomOrgaoEmissorRG.SJ.GetHashCode()) ? "SJ" : "Outros"),
+                                        (dados.IsRGORGAONull() ? null : (dados.RGORGAO == Classes.Dominio.DomOrgaoEmissorRG.SSP.GetHashCode()) ? "SSP" : (dados.RGORGAO == Classes.Dominio.DomOrgaoEmissorRG.SJ.GetHashCode()) ? "SJ" : "Outros"),
                                         (!dados.IsCPFNull()) ? dados.CPF : null,
-                                        dataTable[0].UF.ToString(),
-                                        dataTable[0].NOME.ToString(),
+                                        dataTable[0].UF,
+                                        dataTable[0].NOME,
                                         dados.LOGRADOURO,
                                         dados.NUMERO,
                                         dados.BAIRRO,

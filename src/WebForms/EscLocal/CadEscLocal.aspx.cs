@@ -695,7 +695,7 @@ namespace Configuracoes.WebForms.EscLocal
                                 dr.ANOLETIVOVIGENTE = Convert.ToDecimal(txtAnoLetivoVigente.Text);
                                 dr.IDUSUARIOREGISTRO = IdUsuarioLogado;
 
-                                String idsSalvo = escLocal.Gravar(dr, AcoesPagina.Alterar, conn, t, IdEmpresaLogada, IdUsuarioLogado, SiglaModulo, Page.Request.UserHostName, Page.Request.Url.ToString());                                                                                               
+                                escLocal.Gravar(dr, AcoesPagina.Alterar, conn, t, IdEmpresaLogada, IdUsuarioLogado, SiglaModulo, Page.Request.UserHostName, Page.Request.Url.ToString());                                                                                               
                                 dr.AcceptChanges();
                             }                       
 
@@ -769,8 +769,7 @@ namespace Configuracoes.WebForms.EscLocal
                                     // The correlation table is rebuilt on every save that adds
                                     // addresses, so it only holds pairs from this save. If no
                                     // address was added it keeps whatever the session held.
-                                    DsPESSOAENDERECO.CorrelacaoDataTable correl = new DsPESSOAENDERECO.CorrelacaoDataTable();
-                                    correlacao = correl;
+                                    correlacao = new DsPESSOAENDERECO.CorrelacaoDataTable();
 
                                     foreach (DsPESSOAENDERECO.PESSOAENDERECORow row in pessoa)
                                     {                                        

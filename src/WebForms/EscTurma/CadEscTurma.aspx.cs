@@ -167,7 +167,7 @@ namespace Configuracoes.WebForms.EscTurma
                 this.codigo = Request.QueryString["Id"];
 
                 // Pega registro que foi selecionado, utilizando a pesquisa efetuada na tela de Consulta para consultar os dados novamente
-                Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTARow registro = ((Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTADataTable)(object)this.DadosPesquisa).FindByIDTURMA(decimal.Parse(this.codigo));
+                Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTARow registro = ((Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTADataTable)this.DadosPesquisa).FindByIDTURMA(decimal.Parse(this.codigo));
                 // idLocal is kept in ViewState because the codigo field does not survive
                 // postbacks. ddlNivelEnsino_SelectedIndexChanged needs idLocal later to reload the
                 // series list.
@@ -300,16 +300,14 @@ namespace Configuracoes.WebForms.EscTurma
 		{
 			try
 			{
-				string erroValidacao = String.Empty;
-				erroValidacao = Utilitarios.ValidaPreenchimento(this.Page);
+				string erroValidacao = Utilitarios.ValidaPreenchimento(this.Page);
 				if (erroValidacao == String.Empty)
                 {
                     // The class code is stored upper-cased, and the text box shows the saved form
                     // if the page is redisplayed.
                     this.txtCodTurma.Text = this.txtCodTurma.Text.ToUpper();
 
-					string IDLOCAL, IDSERIE, IDMODALIDADE;
-                    string IDTURNO = null;
+					string IDLOCAL, IDSERIE, IDMODALIDADE, IDTURNO;
                     // The series value has the form "IDLOCAL;IDSERIE;IDMODALIDADE;IDTURNO", built
                     // in PreparaAlteracao and CarregaSerieCurso, and the list items loaded from
                     // ESCLOCALSERIE are expected to use it too. Fewer than four parts throws here,
@@ -365,7 +363,7 @@ namespace Configuracoes.WebForms.EscTurma
                                 // The search results are kept in DadosPesquisa as a consultation
                                 // table. Merging them into an ESCTURMA table gives a typed row,
                                 // found by IDTURMA, that Gravar can update.
-                                dt.Merge((Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTADataTable)(object)this.DadosPesquisa);
+                                dt.Merge((Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTADataTable)this.DadosPesquisa);
 
                                 rowESCTURMA = dt.FindByIDTURMA(decimal.Parse(this.codigo));
                                 rowESCTURMA.IDLOCAL = decimal.Parse(IDLOCAL);
@@ -515,7 +513,7 @@ namespace Configuracoes.WebForms.EscTurma
                     // PreparaAlteracao from failing when the level is not in that list.
                     if (Utilitarios.GetAcao() != AcoesPagina.Incluir)
                     {
-                        Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTARow registro = ((Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTADataTable)(object)this.DadosPesquisa).FindByIDTURMA(decimal.Parse(Request.QueryString["Id"]));
+                        Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTARow registro = ((Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTADataTable)this.DadosPesquisa).FindByIDTURMA(decimal.Parse(Request.QueryString["Id"]));
                         System.Web.UI.WebControls.ListItem itemNivel = this.ddlNivelEnsino.Items.FindByValue(registro.IDNIVEL.ToString());
                         if (itemNivel == null)
                         {
@@ -549,7 +547,7 @@ namespace Configuracoes.WebForms.EscTurma
                     // missing, using the same four-part key that PreparaAlteracao selects.
                     if (Utilitarios.GetAcao() != AcoesPagina.Incluir)
                     {
-                        Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTARow registro = ((Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTADataTable)(object)this.DadosPesquisa).FindByIDTURMA(decimal.Parse(Request.QueryString["Id"]));
+                        Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTARow registro = ((Classes.EscTurma.DsESCTURMA.ESCTURMA_CONSULTADataTable)this.DadosPesquisa).FindByIDTURMA(decimal.Parse(Request.QueryString["Id"]));
                         System.Web.UI.WebControls.ListItem itemSerie = this.ddlSerie.Items.FindByValue(registro.IDLOCAL.ToString() + ";" + registro.IDSERIE.ToString() + ";" + registro.IDMODALIDADE.ToString() + ";" + registro.IDTURNO);
                         if (itemSerie == null)
                         {
@@ -593,10 +591,8 @@ namespace Configuracoes.WebForms.EscTurma
 
                 //busca o registro da Série que a turma em edição está associada para se basear no atendimento sabádo e domingo
                 Classes.EscLocalSerie.ESCLOCALSERIE DAOEscLocalSerie = new Classes.EscLocalSerie.ESCLOCALSERIE();
-                Classes.EscLocalSerie.DsESCLOCALSERIE.ESCLOCALSERIE_CONSULTADataTable dtEscLocalSerie = new Classes.EscLocalSerie.DsESCLOCALSERIE.ESCLOCALSERIE_CONSULTADataTable();
 
-                string IDLOCAL, IDSERIE, IDMODALIDADE;
-                string IDTURNO = null;
+                string IDLOCAL, IDSERIE, IDMODALIDADE, IDTURNO;
                 // This uses the same four-part series value as Salvar, so a series must be
                 // selected before a template can be applied.
                 string[] valores = this.ddlSerie.SelectedValue.Split(';');
@@ -605,7 +601,7 @@ namespace Configuracoes.WebForms.EscTurma
                 IDMODALIDADE = valores[2];
                 IDTURNO = valores[3];
 
-                dtEscLocalSerie = DAOEscLocalSerie.GetEscLocalSerie(IDLOCAL, null, null, IDSERIE, IDMODALIDADE, IDTURNO, null, null, null);
+                Classes.EscLocalSerie.DsESCLOCALSERIE.ESCLOCALSERIE_CONSULTADataTable dtEscLocalSerie = DAOEscLocalSerie.GetEscLocalSerie(IDLOCAL, null, null, IDSERIE, IDMODALIDADE, IDTURNO, null, null, null);
 
                 // Only the first ESCLOCALSERIE row is checked. When weekend use is switched off
                 // for the series, any Saturday or Sunday period in the template rejects the whole

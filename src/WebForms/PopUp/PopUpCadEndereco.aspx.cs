@@ -114,8 +114,7 @@ namespace Configuracoes.WebForms.PopUp
             // of the pop-up.
             Utilitarios.AddSession(this, "idPessoaEndereco", null);
 
-            string scriptTela = string.Empty;
-            scriptTela = @"
+            string scriptTela = @"
                 function Retorno() 
                 {
                     window.parent.popUp.Hide();
@@ -190,7 +189,7 @@ namespace Configuracoes.WebForms.PopUp
                 // list keeps its first item.
                 if (!drEndereco.IsUFNull())
                 {
-                    itemLista = ddlUF.Items.FindByValue(drEndereco.UF.ToString());
+                    itemLista = ddlUF.Items.FindByValue(drEndereco.UF);
                     if (itemLista != null)
                         ddlUF.SelectedValue = itemLista.Value;
                 }
@@ -202,11 +201,11 @@ namespace Configuracoes.WebForms.PopUp
                 if (itemLista != null)
                     ddlMunicipio.SelectedValue = itemLista.Value;
 
-                txtLogradouro.Text = !drEndereco.IsLOGRADOURONull() ? drEndereco.LOGRADOURO.ToString() : string.Empty;
-                txtNumero.Text = !drEndereco.IsNUMERONull() ? drEndereco.NUMERO.ToString() : string.Empty;
-                txtBairro.Text = !drEndereco.IsBAIRRONull() ? drEndereco.BAIRRO.ToString() : string.Empty;
-                txtComplemento.Text = !drEndereco.IsCOMPLEMENTONull() ? drEndereco.COMPLEMENTO.ToString() : string.Empty;
-                txtCEP.Text = !drEndereco.IsCEPNull() ? drEndereco.CEP.ToString() : string.Empty;
+                txtLogradouro.Text = !drEndereco.IsLOGRADOURONull() ? drEndereco.LOGRADOURO : string.Empty;
+                txtNumero.Text = !drEndereco.IsNUMERONull() ? drEndereco.NUMERO : string.Empty;
+                txtBairro.Text = !drEndereco.IsBAIRRONull() ? drEndereco.BAIRRO : string.Empty;
+                txtComplemento.Text = !drEndereco.IsCOMPLEMENTONull() ? drEndereco.COMPLEMENTO : string.Empty;
+                txtCEP.Text = !drEndereco.IsCEPNull() ? drEndereco.CEP : string.Empty;
 
                 rbPrincipal.SelectedValue = drEndereco.PRINCIPAL.ToString();
                 rbSituacao.SelectedValue = drEndereco.SITUACAO.ToString();
@@ -332,8 +331,7 @@ namespace Configuracoes.WebForms.PopUp
             if (fechar)
             {
                 #region JavaScript
-                string scriptTela = string.Empty;
-                scriptTela = @"
+                string scriptTela = @"
                 function Retorno() 
                 {
                     window.parent.popUp.Hide();
