@@ -939,13 +939,13 @@ namespace Configuracoes.WebForms.EscLocal
         /// Tab index order is 0 general, 1 addresses, 2 telephones, and any other index is
         /// electronic addresses. This must match the tab order in the markup.
         /// </summary>
-        private void ChamaPopupHistorico(int activePageIndex1)
+        private void ChamaPopupHistorico(int activePageIndex)
         {
-            if (activePageIndex1 == 0)
+            if (activePageIndex == 0)
                 ChamaPopupHistorico(DominioCA.DomFuncionalidadeModuloCF.INSTITUICAO_ENSINO_INFORMACOES_GERAIS, "Informações Gerais");
-            else if (activePageIndex1 == 1)
+            else if (activePageIndex == 1)
                 ChamaPopupHistorico(DominioCA.DomFuncionalidadeModuloCF.INSTITUICAO_ENSINO_ENDERECO, "Endereços");
-            else if (activePageIndex1 == 2)
+            else if (activePageIndex == 2)
                 ChamaPopupHistorico(DominioCA.DomFuncionalidadeModuloCF.INSTITUICAO_ENSINO_TELEFONE, "Telefones");
             else
                 ChamaPopupHistorico(DominioCA.DomFuncionalidadeModuloCF.INSTITUICAO_ENSINO_ENDERECO_ELETRONICO, "Emails/Home-Page");
