@@ -10,7 +10,6 @@ using Configuracoes.Classes;
 using System.Configuration;
 using System.Data.OleDb;
 using DevExpress.Web;
-using PAIS = Configuracoes.Classes.Pais.PAIS;
 using Configuracoes.Classes.Pais;
 
 namespace Configuracoes.WebForms.Parametro
